@@ -12,8 +12,6 @@ public class Level {
 
 	public Level () {
 		Engine.Reset();
-		Screen.width = 1000;
-		Screen.height = 800;
 		pivot = new GameObject("Pivot");
 		camera = new GameObject("Main Camera") { tag = "MainCamera" };
 		camera.transform.position = new Vector3(0, 3, -10);

@@ -11,6 +11,12 @@ public class LevelTests {
 		Assert.True((expected - actual).magnitude < 0.01f, $"{expected} != {actual}");
 	}
 
+	internal static void Click (float x, float y) {
+		Input.mousePosition = new Vector3(x, y, 0);
+		Input.mouseButtonDown = true;
+		Engine.Frame();
+	}
+
 	[Fact]
 	public void TouchInTheZoneShootsAlongTheCameraRay () {
 		Engine.Frame();
@@ -51,15 +57,15 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void LastTryEndsTheLevelOnceWithTheResultAheadOfTheCamera () {
+	public void LastTryEndsTheLevelOnceWithTheResultAheadOfTheCameraAndFailsBelowTheFirstGoal () {
 		level.control.triesLeft = 1;
-		level.control.score = 150;
+		level.control.score = 50;
 		level.Touch(500, 400);
 		Engine.Run(2.3f);
 		Assert.True(level.control);
 		Engine.Run(0.3f);
 		Assert.False(level.control);
-		Assert.Equal((1, 150, true), (LevelCompleted.stars, LevelCompleted.score, LevelCompleted.success));
+		Assert.Equal((0, 50, false), (LevelCompleted.stars, LevelCompleted.score, LevelCompleted.success));
 		var result = GameObject.Find("Result(Clone)");
 		Assert.Same(level.camera.transform, result.transform.parent);
 		Near(Vector3.forward * 3, result.transform.localPosition);
@@ -77,15 +83,6 @@ public class LevelTests {
 		Engine.Run(1.5f);
 		Assert.False(level.control);
 		Assert.True(LevelCompleted.success);
-	}
-
-	[Fact]
-	public void LevelBelowTheFirstGoalFails () {
-		level.control.triesLeft = 0;
-		level.control.score = 50;
-		Engine.Run(3);
-		Assert.False(level.control);
-		Assert.Equal((0, 50, false), (LevelCompleted.stars, LevelCompleted.score, LevelCompleted.success));
 	}
 
 	[Fact]

@@ -52,7 +52,7 @@ namespace UnityEngine {
 			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
 		}
 
-		public override string ToString () { return name; }
+		public override string ToString () => name;
 	}
 
 	public class GameObject : Object {
@@ -67,9 +67,9 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public Transform transform { get { return (Transform)components[0]; } }
-		public bool activeInHierarchy { get { return this && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public void SetActive (bool value) { activeSelf = value; }
+		public Transform transform => (Transform)components[0];
+		public bool activeInHierarchy => this && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public void SetActive (bool value) => activeSelf = value;
 
 		public static GameObject Find (string name) {
 			return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
@@ -83,7 +83,7 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public T GetComponent<T> () { return components.OfType<T>().FirstOrDefault(); }
+		public T GetComponent<T> () => components.OfType<T>().FirstOrDefault();
 
 		// What the rest of the engine sends: collisions, the UI's clicks, the animator's events.
 		public void SendMessage (string methodName, object value = null) {
@@ -96,9 +96,9 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
+		public Transform transform => gameObject.transform;
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public T GetComponent<T> () { return gameObject.GetComponent<T>(); }
+		public T GetComponent<T> () => gameObject.GetComponent<T>();
 	}
 
 	public class Behaviour : Component {
@@ -117,7 +117,7 @@ namespace UnityEngine {
 
 	public sealed class WaitForSeconds {
 		internal float seconds;
-		public WaitForSeconds (float seconds) { this.seconds = seconds; }
+		public WaitForSeconds (float seconds) => this.seconds = seconds;
 	}
 
 	public static class Time {
@@ -141,6 +141,9 @@ namespace UnityEngine {
 			objects.Clear();
 			routines.Clear();
 			Time.time = 0;
+			Screen.width = 1000;
+			Screen.height = 800;
+			Screen.dpi = 0;
 			Input.Clear();
 			Application.loaded.Clear();
 			Application.opened.Clear();

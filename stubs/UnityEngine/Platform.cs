@@ -20,9 +20,9 @@ namespace UnityEngine {
 		public static bool mouseButtonDown;
 		public static KeyCode keyDown;
 
-		public static Touch GetTouch (int index) { return touches[index]; }
-		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseButtonDown; }
-		public static bool GetKeyDown (KeyCode key) { return keyDown == key; }
+		public static Touch GetTouch (int index) => touches[index];
+		public static bool GetMouseButtonDown (int button) => button == 0 && mouseButtonDown;
+		public static bool GetKeyDown (KeyCode key) => keyDown == key;
 
 		internal static void Clear () {
 			touches = new Touch[0];
@@ -39,20 +39,20 @@ namespace UnityEngine {
 		public static readonly List<string> loaded = new List<string>();
 		public static readonly List<string> opened = new List<string>();
 
-		public static void LoadLevel (int index) { loaded.Add(index.ToString()); }
-		public static void LoadLevel (string name) { loaded.Add(name); }
-		public static void LoadLevelAsync (int index) { LoadLevel(index); }
-		public static void OpenURL (string url) { opened.Add(url); }
+		public static void LoadLevel (int index) => loaded.Add(index.ToString());
+		public static void LoadLevel (string name) => loaded.Add(name);
+		public static void LoadLevelAsync (int index) => LoadLevel(index);
+		public static void OpenURL (string url) => opened.Add(url);
 	}
 
 	public static class PlayerPrefs {
 		internal static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-		public static int GetInt (string key) { return ints.TryGetValue(key, out int value) ? value : 0; }
-		public static void SetInt (string key, int value) { ints[key] = value; }
+		public static int GetInt (string key) => ints.TryGetValue(key, out int value) ? value : 0;
+		public static void SetInt (string key, int value) => ints[key] = value;
 	}
 
 	public static class Debug {
-		public static void Log (object message) { Console.WriteLine(message); }
+		public static void Log (object message) => Console.WriteLine(message);
 	}
 
 	public class AudioClip : Object { }
@@ -60,7 +60,7 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public bool isPlaying;
 		public readonly List<AudioClip> played = new List<AudioClip>();
-		public void PlayOneShot (AudioClip clip) { played.Add(clip); }
+		public void PlayOneShot (AudioClip clip) => played.Add(clip);
 	}
 
 	public class Animation : Behaviour {
@@ -69,25 +69,25 @@ namespace UnityEngine {
 
 	public class Material {
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public void SetFloat (string name, float value) { floats[name] = value; }
-		public float GetFloat (string name) { return floats.TryGetValue(name, out float value) ? value : 0; }
+		public void SetFloat (string name, float value) => floats[name] = value;
+		public float GetFloat (string name) => floats.TryGetValue(name, out float value) ? value : 0;
 	}
 
 	public class Renderer : Component {
 		Material own;
-		public Material material { get { return own ?? (own = new Material()); } }
+		public Material material => own ?? (own = new Material());
 	}
 
 	public class Animator : Behaviour {
 		public readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		public void SetTrigger (string name) { values[name] = true; }
-		public void SetBool (string name, bool value) { values[name] = value; }
-		public void SetFloat (string name, float value) { values[name] = value; }
+		public void SetTrigger (string name) => values[name] = true;
+		public void SetBool (string name, bool value) => values[name] = value;
+		public void SetFloat (string name, float value) => values[name] = value;
 	}
 
 	public class ParticleSystem : Component {
 		public bool isPlaying;
-		public void Play () { isPlaying = true; }
+		public void Play () => isPlaying = true;
 	}
 
 	// Blank placeholder art: a size and nothing to draw.
@@ -119,7 +119,7 @@ namespace UnityEngine {
 			clickTaken = false;
 		}
 
-		public static void Label (Rect position, string text, GUIStyle style) { labels.Add((position, text)); }
+		public static void Label (Rect position, string text, GUIStyle style) => labels.Add((position, text));
 
 		public static bool Button (Rect position, string text, GUIStyle style = null) {
 			float x = Input.mousePosition.x, y = Screen.height - Input.mousePosition.y;
@@ -137,8 +137,8 @@ namespace UnityEngine.AI {
 		public bool isOnOffMeshLink;
 		Vector3? target;
 
-		public Vector3 destination { get { return target ?? transform.position; } }
-		public float remainingDistance { get { return (destination - transform.position).magnitude; } }
+		public Vector3 destination => target ?? transform.position;
+		public float remainingDistance => (destination - transform.position).magnitude;
 		public bool SetDestination (Vector3 point) { target = point; return true; }
 
 		void Update () {
