@@ -6,7 +6,7 @@ using UnityEngine;
 using QualatraLevelCompleted;
 
 public class Level {
-	public GameObject camera, pivot, ball, result, exploder, rotate;
+	public GameObject camera, pivot, exploder, rotate;
 	public MainControl control;
 	public CollisionEvents block, bomb, crystal;
 
@@ -16,15 +16,14 @@ public class Level {
 		camera = new GameObject("Main Camera") { tag = "MainCamera" };
 		camera.transform.position = new Vector3(0, 3, -10);
 		camera.AddComponent<Camera>();
-		ball = Prefab("Ball");
+		var ball = Prefab("Ball");
 		ball.tag = "Ball";
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<Collider>();
-		result = Prefab("Result");
 		control = camera.AddComponent<MainControl>();
 		control.triesLeft = 3;
 		control.proyectileVelocity = 3;
-		control.levelCompleted = result;
+		control.levelCompleted = Prefab("Result");
 		control.proyectile = ball;
 		control.pivot = pivot.transform;
 		control.scoreText = new GameObject("Score").AddComponent<tk2dTextMesh>();

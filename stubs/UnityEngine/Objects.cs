@@ -51,8 +51,6 @@ namespace UnityEngine {
 		public static Object FindObjectOfType (Type type) {
 			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
 		}
-
-		public override string ToString () => name;
 	}
 
 	public class GameObject : Object {
@@ -97,7 +95,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag => gameObject.tag;
 		public T GetComponent<T> () => gameObject.GetComponent<T>();
 	}
 
@@ -170,8 +168,8 @@ namespace UnityEngine {
 			Input.Clear();
 		}
 
-		public static void Run (float seconds, float frameLength = 0.05f) {
-			for (float t = 0; t < seconds - 1e-4f; t += frameLength) Frame(frameLength);
+		public static void Run (float seconds) {
+			for (float t = 0; t < seconds - 1e-4f; t += 0.05f) Frame();
 		}
 
 		static IEnumerable<Behaviour> Live () {
