@@ -11,8 +11,6 @@ public class HouseAdTests {
 	public HouseAdTests () {
 		Engine.Reset();
 		Screen.width = 480;
-		Screen.height = 800;
-		Screen.dpi = 0;
 		var prefab = Level.Prefab("House Ad");
 		var banner = prefab.AddComponent<QualatraHouseAd>();
 		banner.bannerAndroid = new[] { new Texture2D(320, 50), new Texture2D(320, 50) };

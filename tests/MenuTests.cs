@@ -60,12 +60,12 @@ public class MenuTests {
 		select.AddComponent<SelectLevelButtons>().level = 3;
 		select.SendMessage("OnClick");
 		Application.loadedLevel = 4;
-		var buttons = new[] { 0, 1 }.Select(id => new GameObject("Button " + id)).ToArray();
-		foreach (var b in buttons) b.AddComponent<GUIButtons>().buttonID = b == buttons[0] ? 0 : 1;
+		var buttons = new[] { 0, 1 }.Select(id => new GameObject("Button " + id).AddComponent<GUIButtons>()).ToArray();
+		buttons[1].buttonID = 1;
 		MainControl.startedAds = true;
-		foreach (var b in buttons) b.SendMessage("OnClick");
+		foreach (var b in buttons) b.gameObject.SendMessage("OnClick");
 		MainControl.startedAds = false;
-		foreach (var b in buttons) b.SendMessage("OnClick");
+		foreach (var b in buttons) b.gameObject.SendMessage("OnClick");
 		Assert.Equal(new[] { "3", "4", "Level_Manager" }, Application.loaded);
 	}
 }
