@@ -87,7 +87,6 @@ public class MainControl : MonoBehaviour {
 
 		if(triesLeft==0 || boolean){
 			boolean=false;
-			time +=Time.deltaTime;
 			if(time>=secondsAfterLastTry){
 				LevelCompleted.stars=Stars;
 				LevelCompleted.score = score;

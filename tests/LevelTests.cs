@@ -61,7 +61,7 @@ public class LevelTests {
 		level.control.triesLeft = 1;
 		level.control.score = 50;
 		level.Touch(500, 400);
-		Engine.Run(2.3f);
+		Engine.Run(4.8f);
 		Assert.True(level.control);
 		Engine.Run(0.3f);
 		Assert.False(level.control);
@@ -102,6 +102,7 @@ public class LevelTests {
 	public void RotateButtonOrbitsTheCameraAndHoldsTheCountdownWhileHeld () {
 		Engine.Frame();
 		level.control.triesLeft = 0;
+		level.control.secondsAfterLastTry = 2;
 		level.rotate.SendMessage("OnButtonDown");
 		Engine.Run(3);
 		Assert.True(level.control);
