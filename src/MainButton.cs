@@ -12,7 +12,7 @@ public class MainButton : MonoBehaviour
 	{
 		// Only one BGMusic is created, and its name is what this check finds on later loads.
 		if (!GameObject.Find ("BGMusic") && bgMusic) {
-			GameObject music = Instantiate (bgMusic)as GameObject;
+			GameObject music = Instantiate (bgMusic);
 			music.name = "BGMusic";
 		}
 	}

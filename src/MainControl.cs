@@ -96,7 +96,7 @@ public class MainControl : MonoBehaviour {
 				else{
 					LevelCompleted.success = false;
 				}
-				GameObject go = Instantiate(levelCompleted)as GameObject;
+				GameObject go = Instantiate(levelCompleted);
 				go.transform.parent = transform;
 				go.transform.localPosition = Vector3.forward * 3;
 				// Removes only this component, so Update stops and the result screen is created
@@ -160,7 +160,7 @@ public class MainControl : MonoBehaviour {
 		// ray.
 		Vector3 startPos = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(spawnZone.x,spawnZone.y,1));
 		Vector3 endPos = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(spawnZone.x,spawnZone.y,3));;
-		GameObject go = Instantiate(proyectile, startPos, Quaternion.identity)as GameObject;
+		GameObject go = Instantiate(proyectile, startPos, Quaternion.identity);
 		go.GetComponent<Rigidbody>().AddForce((endPos-startPos).normalized * proyectileVelocity, ForceMode.Impulse);
 		triesLeft --;
 		triesText.text = "Tries: " + triesLeft;

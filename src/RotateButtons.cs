@@ -9,7 +9,7 @@ public class RotateButtons : MonoBehaviour {
 	private MainControl control;
 	
 	void Start(){
-		control = (MainControl) FindObjectOfType(typeof(MainControl));
+		control = FindObjectOfType<MainControl>();
 	}
 	
 	/// <summary>

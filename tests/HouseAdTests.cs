@@ -16,7 +16,7 @@ public class HouseAdTests {
 		banner.bannerAndroid = new[] { new Texture2D(320, 50), new Texture2D(320, 50) };
 		banner.bannerAndroidLink = new[] { "com.first", "com.second" };
 		banner.myGuiStyle = new GUIStyle();
-		ad = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<QualatraHouseAd>();
+		ad = UnityEngine.Object.Instantiate(prefab).GetComponent<QualatraHouseAd>();
 		Engine.Frame();
 	}
 
@@ -32,7 +32,7 @@ public class HouseAdTests {
 		ad.RemoveAd();
 		Assert.Equal("adNotOK", ad.CheckAd());
 		ad.testBannerOnStart = true;
-		var shownOnStart = ((GameObject)UnityEngine.Object.Instantiate(ad.gameObject)).GetComponent<QualatraHouseAd>();
+		var shownOnStart = UnityEngine.Object.Instantiate(ad.gameObject).GetComponent<QualatraHouseAd>();
 		Engine.Frame();
 		Assert.Equal("adOK", shownOnStart.CheckAd());
 	}

@@ -17,13 +17,13 @@ namespace UnityEngine {
 			return o != null && !o.destroyed && (!(o is Component c) || c.gameObject);
 		}
 
-		public static Object Instantiate (Object original) {
-			var t = ((GameObject)original).transform;
+		public static T Instantiate<T> (T original) where T : Object {
+			var t = ((GameObject)(Object)original).transform;
 			return Instantiate(original, t.position, t.rotation);
 		}
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
-			var prefab = (GameObject)original;
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
+			var prefab = (GameObject)(Object)original;
 			var copy = new GameObject(prefab.name + "(Clone)") { tag = prefab.tag, layer = prefab.layer };
 			copy.transform.localScale = prefab.transform.localScale;
 			copy.transform.position = position;
@@ -35,7 +35,7 @@ namespace UnityEngine {
 				copy.components.Add(k);
 			}
 			foreach (var k in copy.components.ToArray()) Engine.Call(k, "Awake");
-			return copy;
+			return (T)(Object)copy;
 		}
 
 		public static void Destroy (Object obj) {
@@ -48,8 +48,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public static Object FindObjectOfType (Type type) {
-			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
+		public static T FindObjectOfType<T> () where T : Object {
+			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
 		}
 	}
 
