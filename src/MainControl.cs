@@ -20,7 +20,7 @@ public class MainControl : MonoBehaviour {
 	
 	private bool scoreUpdating;
 	private float time;
-	private Vector3 invertedMousePos;
+	private Vector3 invertedTouchPos;
 	private Vector3 shootPos;
 
 	public int Stars;
@@ -59,8 +59,8 @@ public class MainControl : MonoBehaviour {
 			if(Input.GetTouch(0).phase == TouchPhase.Began){
 				// Touch y counts from the bottom, so it is flipped to match the top-origin
 				// shootZoneSize.
-				invertedMousePos = new Vector3(Input.GetTouch(0).position.x, Screen.height - Input.GetTouch(0).position.y, 0);
-				if(invertedMousePos.x>shootZoneSize.xMin && invertedMousePos.x<shootZoneSize.xMax && invertedMousePos.y>shootZoneSize.yMin && invertedMousePos.y<shootZoneSize.yMax){
+				invertedTouchPos = new Vector3(Input.GetTouch(0).position.x, Screen.height - Input.GetTouch(0).position.y, 0);
+				if(invertedTouchPos.x>shootZoneSize.xMin && invertedTouchPos.x<shootZoneSize.xMax && invertedTouchPos.y>shootZoneSize.yMin && invertedTouchPos.y<shootZoneSize.yMax){
 					Shoot(Input.GetTouch(0).position);
 				}
 
@@ -68,25 +68,24 @@ public class MainControl : MonoBehaviour {
 		}
 
 
-		bool boolean=false;
+		bool countDownEnded=false;
 		// Reaching objetiveScores[1] also starts the end countdown. Shots and rotation reset it.
 		if(score >= objetiveScores[1]){
 			time +=Time.deltaTime;
 			if(time>=secondsAfterLastTry){
-				boolean = true;
+				countDownEnded = true;
 			}
 		}
 		else{
 			if(triesLeft==0){
 				time +=Time.deltaTime;
 				if(time>=secondsAfterLastTry){
-					boolean = true;
+					countDownEnded = true;
 				}
 			}
 		}
 
-		if(triesLeft==0 || boolean){
-			boolean=false;
+		if(triesLeft==0 || countDownEnded){
 			if(time>=secondsAfterLastTry){
 				LevelCompleted.stars=Stars;
 				LevelCompleted.score = score;
@@ -113,13 +112,13 @@ public class MainControl : MonoBehaviour {
 	}
 
 	int CalculateObjetiveScores(){
-		int aux=0;
+		int total=0;
 		// Sums the goals up to the current star. With {100,200,300} and Stars 1, the result is
 		// 300.
 		for(int i = 0; i<=Stars; i++){
-			aux+=objetiveScores[i];
+			total+=objetiveScores[i];
 		}
-		return aux;
+		return total;
 	}
 
 	
@@ -159,7 +158,7 @@ public class MainControl : MonoBehaviour {
 		// The direction runs from depth 1 to depth 3 through the touch point, along the camera
 		// ray.
 		Vector3 startPos = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(spawnZone.x,spawnZone.y,1));
-		Vector3 endPos = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(spawnZone.x,spawnZone.y,3));;
+		Vector3 endPos = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(spawnZone.x,spawnZone.y,3));
 		GameObject go = Instantiate(proyectile, startPos, Quaternion.identity);
 		go.GetComponent<Rigidbody>().AddForce((endPos-startPos).normalized * proyectileVelocity, ForceMode.Impulse);
 		triesLeft --;

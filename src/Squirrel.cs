@@ -7,7 +7,7 @@ public class Squirrel : MonoBehaviour {
 	public AudioClip eatSound;
 	public AudioClip[] cheerSounds;
 	
-	private GameObject targetNut; // Set it from the point and destructur when eats the nut
+	private GameObject targetNut; // Set from the point, and destroyed when the squirrel eats the nut
 	private Transform point;
 	
 	private UnityEngine.AI.NavMeshAgent agent;
@@ -75,8 +75,8 @@ public class Squirrel : MonoBehaviour {
 	
 	// Animation events:
 	public void ReturnIdle(){
-		// Resetting i to -1 lets Celebrate run again.
-		i = -1;
+		// Resetting cheerType to -1 lets Celebrate run again.
+		cheerType = -1;
 	}
 	
 	public void Eating(){
@@ -116,10 +116,10 @@ public class Squirrel : MonoBehaviour {
 		}
 	}
 	
-	int i = -1;
+	int cheerType = -1;
 	
 	public void Celebrate(){
-		if(i == -1){
+		if(cheerType == -1){
 			isCelebrating = true;
 			transform.LookAt(Camera.main.transform.position, Vector3.up);
 			transform.eulerAngles = new Vector3 (0,transform.eulerAngles.y,0);
@@ -127,8 +127,8 @@ public class Squirrel : MonoBehaviour {
 			anim.SetTrigger("cheers");
 			// The integer Range excludes the max, so cheerType is 0 or 1. Any value other than -1
 			// blocks re-entry.
-			i = Random.Range(0,2);
-			anim.SetFloat("cheerType", i);
+			cheerType = Random.Range(0,2);
+			anim.SetFloat("cheerType", cheerType);
 		}
 	}
 
