@@ -21,7 +21,7 @@ public class QualatraHouseAd : MonoBehaviour
 	placementList
 		placement = placementList.MiddleBottom;
 	
-	[SpaceAttribute(20)]
+	[Space(20)]
 	public Texture2D[] bannerAndroid;
 	public string[] bannerAndroidLink;
 	public Texture2D[] bannerIOS;
@@ -35,7 +35,7 @@ public class QualatraHouseAd : MonoBehaviour
 	private string singleHouseAdBannerLink;
 	public GUIStyle myGuiStyle;
 	
-	[SpaceAttribute(20)]
+	[Space(20)]
 	public float bannerWidth = 320;
 	public float bannerHeight = 50;
 	private int marginOverall = 0;
@@ -51,7 +51,7 @@ public class QualatraHouseAd : MonoBehaviour
 	private float placingx;
 	private float placingy;
 	private float sWidth = 0;
-	private float sHeigth = 0;
+	private float sHeight = 0;
 	private Rect rectBanner;
 	private bool showHouseAdBanner = false;
 	
@@ -60,7 +60,7 @@ public class QualatraHouseAd : MonoBehaviour
 	private float imageHeight = 0;
 	private float imageWidth = 0;	
 	
-	[SpaceAttribute(20)]
+	[Space(20)]
 	public bool debug = false;
 	public bool printDebugLog = false;
 	public bool printDebugStreamer = false;
@@ -119,9 +119,9 @@ public class QualatraHouseAd : MonoBehaviour
 	{
 		if (debug) {debugger("CreateHouseAdBanner()---houseAdBanner[0].height="+houseAdBanner[0].height+" / houseAdBanner[0].width="+houseAdBanner[0].width);}
             
-		int ran=Random.Range(0, (houseAdBanner.Length));
-		singleHouseAdBanner	=houseAdBanner[(ran)];
-		singleHouseAdBannerLink	=houseAdBannerLink[(ran)];
+		int randomIndex=Random.Range(0, houseAdBanner.Length);
+		singleHouseAdBanner	=houseAdBanner[randomIndex];
+		singleHouseAdBannerLink	=houseAdBannerLink[randomIndex];
 			placeBanner();
     	showHouseAdBanner=true;	
 	}
@@ -129,9 +129,9 @@ public class QualatraHouseAd : MonoBehaviour
 	void placeBanner()
 	{		
 			sWidth = Screen.width;
-    		sHeigth = Screen.height;
+    		sHeight = Screen.height;
 			placingx = sWidth/2;
-			placingy = sHeigth/2;
+			placingy = sHeight/2;
             float calibratorHeight=(Screen.height/imageHeight);
             float calibratorWidth =(Screen.width/imageWidth);
 			if (Screen.height<Screen.width)
@@ -147,13 +147,13 @@ public class QualatraHouseAd : MonoBehaviour
             }
 
 			sWidth = Screen.width;
-    		sHeigth = Screen.height;
+    		sHeight = Screen.height;
 			placingx = sWidth/2;
-			placingy = sHeigth/2;
+			placingy = sHeight/2;
 		
 			float dpi = Screen.dpi;
 			if (dpi == 0) {dpi = 300;}
-			float diagonalScreenSize = Mathf.Sqrt((Mathf.Pow((sWidth*25.4f/dpi),2))+(Mathf.Pow((sHeigth*25.4f/dpi),2)));
+			float diagonalScreenSize = Mathf.Sqrt((Mathf.Pow((sWidth*25.4f/dpi),2))+(Mathf.Pow((sHeight*25.4f/dpi),2)));
 			float usedProportion = myProportion;
 			if (diagonalScreenSize>200)
 			{
@@ -218,15 +218,15 @@ public class QualatraHouseAd : MonoBehaviour
 					break;
 				case placementList.LeftBottom:
 						adX = (marginOverall+marginLeft)*myProportion;
-						adY = sHeigth-(bannerHeight+marginOverall+marginBottom)*myProportion;
+						adY = sHeight-(bannerHeight+marginOverall+marginBottom)*myProportion;
 					break;	
 				case placementList.MiddleBottom:
 						adX = placingx-bannerWidth/2*myProportion;
-						adY = sHeigth-(bannerHeight+marginOverall+marginBottom)*myProportion;
+						adY = sHeight-(bannerHeight+marginOverall+marginBottom)*myProportion;
 					break;				
 				case placementList.RightBottom:
 						adX = sWidth-(bannerWidth+marginOverall+marginRight)*myProportion;
-						adY = sHeigth-(bannerHeight+marginOverall+marginBottom)*myProportion;
+						adY = sHeight-(bannerHeight+marginOverall+marginBottom)*myProportion;
 					break;			
 			}
 			rectBanner= new Rect(adX,adY,(bannerWidth*myProportion),(bannerHeight*myProportion));		
@@ -238,7 +238,7 @@ public class QualatraHouseAd : MonoBehaviour
 	{
 		if (showHouseAdBanner) {
 
-			if (sWidth!=Screen.width || sHeigth!=Screen.height)
+			if (sWidth!=Screen.width || sHeight!=Screen.height)
 			{
 				CreateHouseAdBanner();
 			}
